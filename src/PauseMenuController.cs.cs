@@ -1,0 +1,69 @@
+using UnityEngine;
+using UnityEngine.SceneManagement;
+
+public class PauseMenuController : MonoBehaviour
+{
+   	public PlayerController playerController;
+    private bool pause;
+
+    // Start is called before the first frame update
+    void Start()
+    {
+    	pause = false;
+        gameObject.SetActive(false);
+    }
+
+    // Update is called once per frame
+    void Update()
+    {
+        // Cancel both resumes here and pauses in PlayerController, so one press can trigger both
+        // handlers in the same frame; which wins depends on script update order.
+        if(Input.GetButtonDown("Cancel"))
+        {
+            resumeBtnListenner();
+        }
+    }
+
+    public void pauseBtnListenner()
+    {
+    	pause = true;
+        playerController.pauseMusic();
+        gameObject.SetActive(true);
+    }
+
+    /// <summary>
+    /// PlayerController polls this each FixedUpdate to decide whether to move.
+    /// </summary>
+    public bool getPause()
+    {
+    	return pause;
+    }
+
+    public void setPause(bool newPause)
+    {
+    	pause = newPause;
+    }
+
+    public void resumeBtnListenner()
+    {
+        pause = false;
+        playerController.playMusic();
+        gameObject.SetActive(false);
+    }
+
+    public void restartBtnListenner()
+    {
+    	pause = false;
+        gameObject.SetActive(false);
+        // Loading the scene rebuilds this object anyway; resetting pause first only matters for
+        // the current frame.
+        SceneManager.LoadScene("GameScene");
+    }
+
+    public void quitBtnListenner()
+    {
+    	pause = false;
+    	gameObject.SetActive(false);
+        Application.Quit();
+    }
+}
