@@ -75,7 +75,9 @@ public static class Host
             playerController.text = Make("Score").AddComponent<Text>();
         });
 
+        // The first frame loads the main menu, the second shows it.
         SceneManager.LoadScene("MainMenu");
+        Engine.Frame();
         Engine.Frame();
         AudioSource.played.Clear();
     }

@@ -146,6 +146,14 @@ namespace UnityEngine
         public void SetParent(Transform newParent)
         {
             Vector3 world = position;
+            Detach();
+            parent = newParent;
+            newParent.children.Add(this);
+            position = world;
+        }
+
+        internal void Detach()
+        {
             if (parent == null)
             {
                 Engine.roots.Remove(gameObject);
@@ -154,9 +162,6 @@ namespace UnityEngine
             {
                 parent.children.Remove(this);
             }
-            parent = newParent;
-            newParent.children.Add(this);
-            position = world;
         }
     }
 
@@ -212,14 +217,7 @@ namespace UnityEngine
 
             foreach (GameObject o in destroyed)
             {
-                if (o.transform.parent == null)
-                {
-                    roots.Remove(o);
-                }
-                else
-                {
-                    o.transform.parent.children.Remove(o.transform);
-                }
+                o.transform.Detach();
             }
             destroyed.Clear();
             Input.buttonsDown.Clear();
