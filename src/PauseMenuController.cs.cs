@@ -16,8 +16,7 @@ public class PauseMenuController : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        // Cancel both resumes here and pauses in PlayerController, so one press can trigger both
-        // handlers in the same frame; which wins depends on script update order.
+        // Cancel resumes here; PlayerController pauses on it only when not already paused.
         if(Input.GetButtonDown("Cancel"))
         {
             resumeBtnListenner();

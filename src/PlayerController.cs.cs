@@ -60,7 +60,9 @@ public class PlayerController : MonoBehaviour
            	deathMenuController.ShowDeathMenu();
         }
 
-        if(Input.GetButtonDown("Cancel"))
+        // pause was read in FixedUpdate, so a Cancel that resumes in PauseMenuController this
+        // frame does not pause again here.
+        if(Input.GetButtonDown("Cancel") && !pause && !dead)
         {
             pauseMenuController.pauseBtnListenner();
         }

@@ -176,9 +176,10 @@ public class GameTests
         Play("StartGameScene 2");
         Take(30, false);
         float z = Player.z;
-        Play("100");
+        Play("Cancel 100");
         Assert.Equal(z, Player.z);
         Assert.True(Find("DeathMenu").activeInHierarchy);
+        Assert.False(Find("PauseMenu").activeInHierarchy);
         Assert.False(Find("Player").GetComponent<AudioSource>().isPlaying);
         Play("Restart 2");
         Assert.Equal(0, Player.z);
