@@ -47,7 +47,7 @@ public class PlaneController : MonoBehaviour
         {
             spawnPlane();
             // One plane is removed per spawn, so the number of live planes stays at planesCount.
-            DestoryPlane();
+            DestroyPlane();
         }
     }
 
@@ -85,14 +85,14 @@ public class PlaneController : MonoBehaviour
         activePlanes.Add(nextPlane);
     }
 
-    void DestoryPlane()
+    void DestroyPlane()
     {
         // activePlanes is in spawn order, so index 0 is always the plane furthest behind.
         Destroy(activePlanes[0]);
         activePlanes.RemoveAt(0);
     }
 
-    Color randomColor(string color)
+    Color nameToColor(string color)
     {
 
         switch(color)
@@ -122,7 +122,7 @@ public class PlaneController : MonoBehaviour
             string[] colors = {"Red", "Blue"};
             int random = this.random.Next(0,2);
             colorChangeColor = colors[random];
-            targetColor = randomColor(colorChangeColor);
+            targetColor = nameToColor(colorChangeColor);
 
         } 
         else if(colorChangeColor.Equals("Blue"))
@@ -130,14 +130,14 @@ public class PlaneController : MonoBehaviour
             string[] colors = {"Red", "Green"};
             int random = this.random.Next(0,2);
             colorChangeColor = colors[random];
-            targetColor = randomColor(colorChangeColor);
+            targetColor = nameToColor(colorChangeColor);
         } 
         else if(colorChangeColor.Equals("Red"))
         {
             string[] colors = {"Green", "Blue"};
             int random = this.random.Next(0,2);
             colorChangeColor = colors[random];
-            targetColor = randomColor(colorChangeColor);
+            targetColor = nameToColor(colorChangeColor);
         }
         
         colorChangeTransform.GetComponent<Light>().color = targetColor;
