@@ -54,14 +54,14 @@ public class PlaneController : MonoBehaviour
     void spawnPlane()
     {
         // Next(0,3) returns 0, 1 or 2, picking one of the three prefabs with equal odds.
-        int random = this.random.Next(0,3);
+        int index = random.Next(0,3);
         GameObject nextPlane;
 
-        if(random == 0)
+        if(index == 0)
         {
             nextPlane = Instantiate(planePrefab);
         }
-        else if(random == 1)
+        else if(index == 1)
         {
             nextPlane = Instantiate(planePrefab1);
         }
@@ -120,23 +120,20 @@ public class PlaneController : MonoBehaviour
         if(colorChangeColor.Equals("Green"))
         {
             string[] colors = {"Red", "Blue"};
-            int random = this.random.Next(0,2);
-            colorChangeColor = colors[random];
+            colorChangeColor = colors[random.Next(0,2)];
             targetColor = nameToColor(colorChangeColor);
 
         } 
         else if(colorChangeColor.Equals("Blue"))
         {
             string[] colors = {"Red", "Green"};
-            int random = this.random.Next(0,2);
-            colorChangeColor = colors[random];
+            colorChangeColor = colors[random.Next(0,2)];
             targetColor = nameToColor(colorChangeColor);
         } 
         else if(colorChangeColor.Equals("Red"))
         {
             string[] colors = {"Green", "Blue"};
-            int random = this.random.Next(0,2);
-            colorChangeColor = colors[random];
+            colorChangeColor = colors[random.Next(0,2)];
             targetColor = nameToColor(colorChangeColor);
         }
         
